@@ -96,7 +96,8 @@ namespace webCalcVALVAREX
 
         protected void txtValorTitulo_TextChanged(object sender, EventArgs e)
         {
-            decimal vT = Convert.ToDecimal(txtValorTitulo.Text == string.Empty ? "0" : txtValorTitulo.Text);
+            decimal vT;
+            decimal.TryParse(txtValorTitulo.Text == string.Empty ? "0" : txtValorTitulo.Text, out vT);
             decimal n25;
             decimal n75;
             int PM;
@@ -114,10 +115,14 @@ namespace webCalcVALVAREX
 
         protected void btnRecebimentoSalvar_Click(object sender, EventArgs e)
         {
-            decimal R_Correcao = Convert.ToDecimal(txtRecCorrecao.Text == string.Empty ? "0" : txtRecCorrecao.Text);
-            decimal R_Juros = Convert.ToDecimal(txtRecJuros.Text == string.Empty ? "0" : txtRecJuros.Text);
-            decimal R_Multa = Convert.ToDecimal(txtRecMulta.Text == string.Empty ? "0" : txtRecMulta.Text);
-            decimal R_Valor = Convert.ToDecimal(txtRecValor.Text == string.Empty ? "0" : txtRecValor.Text);
+            decimal R_Correcao, R_Juros, R_Multa, R_Valor;
+            if (!decimal.TryParse(txtRecCorrecao.Text == string.Empty ? "0" : txtRecCorrecao.Text, out R_Correcao)
+                || !decimal.TryParse(txtRecJuros.Text == string.Empty ? "0" : txtRecJuros.Text, out R_Juros)
+                || !decimal.TryParse(txtRecMulta.Text == string.Empty ? "0" : txtRecMulta.Text, out R_Multa)
+                || !decimal.TryParse(txtRecValor.Text == string.Empty ? "0" : txtRecValor.Text, out R_Valor))
+            {
+                return;
+            }
             decimal R_Soma = (R_Correcao + R_Juros + R_Multa + R_Valor);
 
             string R_Ano = ddlRecTaxaAno.SelectedItem.Text;

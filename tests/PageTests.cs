@@ -71,6 +71,9 @@ public class PageTests(SiteFixture site) : IClassFixture<SiteFixture>
 
         form = Form(await Post(page, ("txtValorTitulo", ""), Title));
         Assert.Equal(("0", "0"), (form["txt25Titulo"], form["txt75Titulo"]));
+
+        form = Form(await Post(page, ("txtValorTitulo", "abc"), Title));
+        Assert.Equal(("0", "0"), (form["txt25Titulo"], form["txt75Titulo"]));
     }
 
     [Fact]
@@ -88,6 +91,12 @@ public class PageTests(SiteFixture site) : IClassFixture<SiteFixture>
         Assert.Contains("<td>ANUIDADE</td><td>2024</td><td>F&#205;SICA</td><td>SIM</td>", page);
         Assert.All(Inputs(page).Where(field => field.Key.StartsWith("txtRec") || field.Key.StartsWith("ddl")),
             field => Assert.Equal("", field.Value));
+
+        // An amount that does not read as a number saves nothing and stays in its box.
+        var rows = Rows(page);
+        page = await Post(page, ("txtRecValor", "1,000.50"), Salvar);
+        Assert.Equal(rows, Rows(page));
+        Assert.Equal("1,000.50", Form(page)["txtRecValor"]);
     }
 
     [Fact]
