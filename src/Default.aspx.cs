@@ -66,9 +66,8 @@ namespace webCalcVALVAREX
 
         private void CalcularPercentual(decimal _valor, out decimal _25, out decimal _75, out int _PM)
         {
-            decimal v = _valor;
-            decimal vn25 = (Convert.ToDecimal(Math.Truncate((v) * 100) / 100) * new decimal(0.25));
-            decimal vn75 = (Convert.ToDecimal(Math.Truncate((v) * 100) / 100) * new decimal(0.75));
+            decimal vn25 = (Math.Truncate(_valor * 100) / 100 * new decimal(0.25));
+            decimal vn75 = (Math.Truncate(_valor * 100) / 100 * new decimal(0.75));
 
             _25 = SignificantTruncate(vn25, 2);
             _PM = 0;
