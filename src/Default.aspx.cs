@@ -292,50 +292,45 @@ namespace webCalcVALVAREX
 
             if (_valorRecebimentoTotal != _titulo._Titulo._25)
             {
-                var _recebimentos = recebimentos;
-                decimal _valorRecebimentoTotal1 = _valorRecebimentoTotal;
-
                 do
                 {
-                    decimal diff = _titulo._Titulo._25 - _valorRecebimentoTotal1;
-
-                    for (int i = 0; i < _recebimentos.Count; i++)
+                    for (int i = 0; i < recebimentos.Count; i++)
                     {
-                        if (_recebimentos[i].Valor._PM == 1)
+                        if (recebimentos[i].Valor._PM == 1)
                         {
-                            _recebimentos[i].Valor._25 = (_recebimentos[i].Valor._25 + new decimal(0.01));
-                            _recebimentos[i].Valor._75 = (_recebimentos[i].Valor._75 - new decimal(0.01));
-                            _recebimentos[i].Valor._PM = (_recebimentos[i].Valor._PM + 1);
+                            recebimentos[i].Valor._25 = (recebimentos[i].Valor._25 + new decimal(0.01));
+                            recebimentos[i].Valor._75 = (recebimentos[i].Valor._75 - new decimal(0.01));
+                            recebimentos[i].Valor._PM = (recebimentos[i].Valor._PM + 1);
 
-                            _recebimentos[i].Soma._25 = (_recebimentos[i].Soma._25 + new decimal(0.01));
-                            _recebimentos[i].Soma._75 = (_recebimentos[i].Soma._75 - new decimal(0.01));
+                            recebimentos[i].Soma._25 = (recebimentos[i].Soma._25 + new decimal(0.01));
+                            recebimentos[i].Soma._75 = (recebimentos[i].Soma._75 - new decimal(0.01));
                         }
-                        else if (_recebimentos[i].Multa._PM == 1)
+                        else if (recebimentos[i].Multa._PM == 1)
                         {
-                            _recebimentos[i].Multa._25 = (_recebimentos[i].Multa._25 + new decimal(0.01));
-                            _recebimentos[i].Multa._75 = (_recebimentos[i].Multa._75 - new decimal(0.01));
-                            _recebimentos[i].Multa._PM = (_recebimentos[i].Multa._PM + 1);
+                            recebimentos[i].Multa._25 = (recebimentos[i].Multa._25 + new decimal(0.01));
+                            recebimentos[i].Multa._75 = (recebimentos[i].Multa._75 - new decimal(0.01));
+                            recebimentos[i].Multa._PM = (recebimentos[i].Multa._PM + 1);
 
-                            _recebimentos[i].Soma._25 = (_recebimentos[i].Soma._25 + new decimal(0.01));
-                            _recebimentos[i].Soma._75 = (_recebimentos[i].Soma._75 - new decimal(0.01));
+                            recebimentos[i].Soma._25 = (recebimentos[i].Soma._25 + new decimal(0.01));
+                            recebimentos[i].Soma._75 = (recebimentos[i].Soma._75 - new decimal(0.01));
                         }
-                        else if (_recebimentos[i].Juros._PM == 1)
+                        else if (recebimentos[i].Juros._PM == 1)
                         {
-                            _recebimentos[i].Juros._25 = (_recebimentos[i].Juros._25 + new decimal(0.01));
-                            _recebimentos[i].Juros._75 = (_recebimentos[i].Juros._75 - new decimal(0.01));
-                            _recebimentos[i].Juros._PM = (_recebimentos[i].Juros._PM + 1);
+                            recebimentos[i].Juros._25 = (recebimentos[i].Juros._25 + new decimal(0.01));
+                            recebimentos[i].Juros._75 = (recebimentos[i].Juros._75 - new decimal(0.01));
+                            recebimentos[i].Juros._PM = (recebimentos[i].Juros._PM + 1);
 
-                            _recebimentos[i].Soma._25 = (_recebimentos[i].Soma._25 + new decimal(0.01));
-                            _recebimentos[i].Soma._75 = (_recebimentos[i].Soma._75 - new decimal(0.01));
+                            recebimentos[i].Soma._25 = (recebimentos[i].Soma._25 + new decimal(0.01));
+                            recebimentos[i].Soma._75 = (recebimentos[i].Soma._75 - new decimal(0.01));
                         }
-                        else if (_recebimentos[i].Correcao._PM == 1)
+                        else if (recebimentos[i].Correcao._PM == 1)
                         {
-                            _recebimentos[i].Correcao._25 = (_recebimentos[i].Correcao._25 + new decimal(0.01));
-                            _recebimentos[i].Correcao._75 = (_recebimentos[i].Correcao._75 - new decimal(0.01));
-                            _recebimentos[i].Correcao._PM = (_recebimentos[i].Correcao._PM + 1);
+                            recebimentos[i].Correcao._25 = (recebimentos[i].Correcao._25 + new decimal(0.01));
+                            recebimentos[i].Correcao._75 = (recebimentos[i].Correcao._75 - new decimal(0.01));
+                            recebimentos[i].Correcao._PM = (recebimentos[i].Correcao._PM + 1);
 
-                            _recebimentos[i].Soma._25 = (_recebimentos[i].Soma._25 + new decimal(0.01));
-                            _recebimentos[i].Soma._75 = (_recebimentos[i].Soma._75 - new decimal(0.01));
+                            recebimentos[i].Soma._25 = (recebimentos[i].Soma._25 + new decimal(0.01));
+                            recebimentos[i].Soma._75 = (recebimentos[i].Soma._75 - new decimal(0.01));
                         }
                         else
                         {
@@ -344,17 +339,17 @@ namespace webCalcVALVAREX
 
                         break;
                     }
-                    _recebimentos = CorrigirRecebimento(_recebimentos);
-                    _valorRecebimentoTotal1 = new decimal(0);
+                    recebimentos = CorrigirRecebimento(recebimentos);
+                    _valorRecebimentoTotal = new decimal(0);
                     _valorRecebimentoTotal75 = new decimal(0);
                     _valorRecebimentoGeral = new decimal(0);
                     foreach (var item in recebimentos)
                     {
-                        _valorRecebimentoTotal1 = _valorRecebimentoTotal1 + item.Valor._25 + item.Multa._25 + item.Juros._25 + item.Correcao._25;
+                        _valorRecebimentoTotal = _valorRecebimentoTotal + item.Valor._25 + item.Multa._25 + item.Juros._25 + item.Correcao._25;
                         _valorRecebimentoTotal75 = _valorRecebimentoTotal75 + item.Valor._75 + item.Multa._75 + item.Juros._75 + item.Correcao._75;
-                        _valorRecebimentoGeral = _valorRecebimentoTotal1 + _valorRecebimentoTotal75;
+                        _valorRecebimentoGeral = _valorRecebimentoTotal + _valorRecebimentoTotal75;
                     }
-                } while (_valorRecebimentoTotal1 != _titulo._Titulo._25 && _titulo._Titulo._Valor == _valorRecebimentoGeral);
+                } while (_valorRecebimentoTotal != _titulo._Titulo._25 && _titulo._Titulo._Valor == _valorRecebimentoGeral);
             }
 
             DataTable dt = ConverterListaRecebimentos(recebimentos);
