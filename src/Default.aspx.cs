@@ -104,7 +104,7 @@ namespace webCalcVALVAREX
             txt25Titulo.Text = string.Format("{0:n0}", n25.ToString());
             txt75Titulo.Text = string.Format("{0:n0}", n75.ToString());
 
-            var titulo = (webCalcVALVAREX.Models.Titulo)ViewState["Titulo"];
+            var titulo = (Titulo)ViewState["Titulo"];
             titulo._Titulo._25 = n25;
             titulo._Titulo._75 = n75;
             titulo._Titulo._Valor = vT;
@@ -392,7 +392,7 @@ namespace webCalcVALVAREX
                 newValorRow["VALOR"] = el.Valor._Valor;
                 newValorRow["_25"] = el.Valor._25;
                 newValorRow["_75"] = el.Valor._75;
-                newValorRow["_PM"] = el.Valor._PM; ;
+                newValorRow["_PM"] = el.Valor._PM;
                 dt.Rows.Add(newValorRow);
 
                 DataRow newMultaRow = dt.NewRow();
